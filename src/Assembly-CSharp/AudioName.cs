@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.Audio;
+
+public enum AudioName {
+    paddle,
+    table,
+    applauseBig,
+    boo,
+    applauseSmall,
+    button,
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum Index {
+    index_01,
+    index_02,
+
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class WhichScene  {
+	public WhichScene() {
+		MyLogUtils.log_stack("called  ====   WhichScene..ctor");
+	}
+	public static bool isChallengeScene()
+	{
+		MyLogUtils.log_stack("called  ====   WhichScene.isChallengeScene");
+		string name_1 = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+		if (name_1.CompareTo ("SCENE_CHALLENGE_CN") == 0 || name_1.CompareTo ("SCENE_CHALLENGE_EN") == 0) {
+			return true;
+		} else {
+			return false;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum EnemyPaddlleState {
+    Null,
+    faqiuMoveX,
+    faqiuMoveYZ,
+    moveToHitBall,
+    backToInitPos,
+     
+}

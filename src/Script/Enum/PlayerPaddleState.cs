@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum PlayerPaddleState {
+    Reset,
+    Move,
+    FickBall,
+  
+}
