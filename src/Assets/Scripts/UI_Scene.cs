@@ -26,16 +26,6 @@ public class UI_Scene : MonoBehaviour
 
 }
 
-//第一个界面的选择按钮--Normal难度
-public class NoviceBtn : MonoBehaviour
-{
-    private void OnClick()
-    {
-        MyLogUtils.log_stack("called  ====   NoviceBtn.OnClick");
-        UI_Playing.instance.levelChoose_NoviceBtnClick();
-    }
-}
-
 //第一个界面的选择按钮--Intermediate难度
 public class IntermediateBtn : MonoBehaviour
 {

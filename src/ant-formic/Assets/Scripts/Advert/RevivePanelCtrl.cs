@@ -1,5 +1,4 @@
 using UnityEngine;
-using Advertisement;
 using UnityEngine.UI;
 
 public class RevivePanelCtrl : MonoBehaviour
@@ -12,7 +11,7 @@ public class RevivePanelCtrl : MonoBehaviour
     /// 监听器接口函数(执行广告监听器内置的函数) 【监听器回调函数】
     /// </summary>
     /// <param name="finish"></param>
-    private static RewardedDelegate _rewardedCallback = delegate(string finish)
+    private static Advertisement.RewardedDelegate _rewardedCallback = delegate(string finish)
     {
         GameController.instance.ctnGame();  //调用复活方法
     };
@@ -79,8 +78,8 @@ public class RevivePanelCtrl : MonoBehaviour
     public void onYesBtnClk()
     {
         MonoSingleton<AudioController>.Instance.playWhichClip(AudioName.button);
-        Advertisement.Advertisement.Instance.rewardedDelegate = _rewardedCallback; //设置监听
-        Advertisement.Advertisement.Instance.ShowRewardedVideo();
+        Advertisement.Instance.rewardedDelegate = _rewardedCallback; //设置监听
+        Advertisement.Instance.ShowRewardedVideo();
     }
 
     #endregion

@@ -15,7 +15,7 @@ public class LoadManager : MonoBehaviour
 
     private void Awake()
     {
-        Advertisement.Advertisement.Instance.InitAdsInGame();
+        Advertisement.Instance.InitAdsInGame();
         _currentLanguage = Application.systemLanguage;
         _loadCN = transform.Find("LoadCN");
         _loadEN = transform.Find("LoadEN");

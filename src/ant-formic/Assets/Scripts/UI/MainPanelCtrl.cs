@@ -32,7 +32,7 @@ public class MainPanelCtrl : MonoBehaviour
 
     private void _showChartboost()
     {
-        Advertisement.Advertisement.Instance.ShowChartboostInterstitial();
+        Advertisement.Instance.ShowChartboostInterstitial();
     }
 
     /// <summary>
