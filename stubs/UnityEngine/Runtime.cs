@@ -59,6 +59,7 @@ namespace UnityEngine
             time = fixedTime = realtime = deltaTime = 0;
             timeScale = 1f;
             sceneName = "";
+            Screen.SetResolution(1280, 720, true);
             fingerDown = lastDown = touchActive = false;
             pendingKeys.Clear();
             keysDown.Clear();
