@@ -121,6 +121,7 @@ public static class Program
             Image img = go.GetComponent<Image>();
             if (img != null) sb.Append(FormattableString.Invariant($" fill={img.fillAmount:F2} alpha={img.color.a:F2}"));
             if (img != null && img.color.r < 1) sb.Append(FormattableString.Invariant($" grey={img.color.r:F2}"));
+            if (img != null && img.sprite != null) sb.Append(" sprite=").Append(img.sprite.name);
             output.WriteLine(sb.ToString());
         }
     }

@@ -12,6 +12,7 @@ public static partial class Scenes
         EngineHost.RegisterScene(Program.FirstScene, LoadScene);
         EngineHost.RegisterScene(GameData.SCENE_MAIN_EN, MainScene);
         EngineHost.RegisterScene(GameData.SCENE_MAIN_CN, MainScene);
+        RegisterMatch();
     }
 
     static GameObject Obj(string name, Transform parent = null, bool active = true)

@@ -11,6 +11,14 @@ public sealed class HostRun
 
     public string Log => File.ReadAllText(Path.Combine(Folder, "Player.log"));
 
+    // Lines are read one at a time as the host asks for them, so a test can look at the game in between.
+    public string Run(string args, IEnumerable<string> lines)
+    {
+        StringWriter output = new StringWriter();
+        Program.Run(args.Split(' ', StringSplitOptions.RemoveEmptyEntries), new LineReader(lines), output, Folder);
+        return output.ToString();
+    }
+
     public string[] Run(string args, params string[] chunks)
     {
         StringWriter output = new StringWriter();
