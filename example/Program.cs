@@ -15,7 +15,7 @@ public static class Program
 
     public static int Main(string[] args)
     {
-        string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PingPong");
+        string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "PingPong");
         return Run(args, Console.In, Console.Out, data);
     }
 

@@ -89,4 +89,170 @@ public class MatchTests
         Assert.True(serviceChanged);
         Assert.True(aiServed);
     }
+
+    [Fact]
+    public void SpinFollowCameraShadowAndCombinedTable()
+    {
+        HostRun host = new HostRun();
+        EngineHost.Boot(host.Folder, false);
+        GameData.saveFollowCamera(true);
+        bool combined = false, shadowFollows = false, cameraFollows = false, spinOn = false, flagShown = false;
+        IEnumerable<string> Script()
+        {
+            foreach (string line in Match.ToClassic()) yield return line;
+            GameObject table = GameObject.Find("Table");
+            combined = table.transform.Find("TableTop") == null && table.GetComponent<MeshRenderer>().sharedMaterials.Length == 3;
+            GameController gc = GameController.instance;
+            GameUIManager ui = MonoSingleton<GameUIManager>.Instance;
+            for (int point = 0; point < 6 && !ui.isPlayerSpin; point++)
+            {
+                foreach (string l in Match.WaitUntil(() => BallController.Is_MoveUpDown && gc.player_order)) yield return l;
+                yield return "wait 1";
+                foreach (string l in Serve(0.4f)) yield return l;
+                yield return "wait 0.4";
+                Vector3 ball = Match.Ball, shadow = GameObject.Find("Shadow").transform.position;
+                shadowFollows |= shadow.x == ball.x && shadow.y == 1.25f;
+                cameraFollows |= Camera.main.transform.position.x > 0.05f;
+                int points = gc.playerScore + gc.enemyScore;
+                foreach (string l in Match.Follow(() => ui.isPlayerSpin || gc.playerScore + gc.enemyScore > points, 900)) yield return l;
+            }
+            yield return "release";
+            yield return Match.Touch(0, -0.74f);
+            yield return "release";
+            yield return Match.Touch(0, -0.74f);
+            spinOn = gc.Player_SpinMode_On;
+            flagShown = ui.gamePanel.Find("PlayerInfoBG/PlayerSpin/SpinFlag").gameObject.activeSelf;
+        }
+        host.Run("-nolog", Script());
+        Assert.True(combined);
+        Assert.True(shadowFollows);
+        Assert.True(cameraFollows);
+        Assert.True(spinOn);
+        Assert.True(flagShown);
+    }
+
+    // Plays the points until the condition holds, serving on the player's turns without returning.
+    static IEnumerable<string> PlayUntil(System.Func<bool> done)
+    {
+        GameController gc = GameController.instance;
+        for (int i = 0; i < 1500 && !done(); i++)
+        {
+            if (BallController.Is_MoveUpDown && gc.player_order && !MonoSingleton<GameUIManager>.Instance.isShowWarning && GameState.state == GameState.State.inGame)
+                foreach (string l in Serve(0)) yield return l;
+            else yield return "wait 0.05";
+        }
+    }
+
+    static bool Active(string path) => GameObject.Find(path) != null;
+
+    [Fact]
+    public void LosingShowsTheOverPanel()
+    {
+        bool over = false, paddlesAway = false;
+        IEnumerable<string> Script()
+        {
+            foreach (string line in Match.ToClassic()) yield return line;
+            GameController.instance.enemyScore = 10;
+            foreach (string l in PlayUntil(() => Active("Canvas/OverPanel"))) yield return l;
+            over = GameState.state == GameState.State.empty && GameController.instance.enemyScore == 11;
+            paddlesAway = Match.Player.y > 1000 && Match.Enemy.y > 1000;
+        }
+        HostRun host = new HostRun();
+        host.Run("", Script());
+        Assert.True(over);
+        Assert.True(paddlesAway);
+        string log = host.Log;
+        string afterOver = log.Substring(log.LastIndexOf("called  ====   OverPanelCtrl.OnEnable"));
+        Assert.Contains("AudioSource.Play boo", afterOver);
+        Assert.Contains("AndroidJavaObject.Call ShowInterstitial()", afterOver);
+        Assert.Contains("AndroidJavaObject.Call ShowAdmobBar()", afterOver);
+    }
+
+    // The AI can't return: its paddle's box is off.
+    static IEnumerable<string> WinFromTen()
+    {
+        foreach (string l in Match.WaitUntil(() => GameState.state == GameState.State.inGame && !MonoSingleton<GameUIManager>.Instance.isShowWarning)) yield return l;
+        GameController.instance.playerScore = 10;
+        GameObject.Find("Enemy").GetComponent<BoxCollider>().enabled = false;
+        foreach (string l in PlayUntil(() => Active("Canvas/PassPanel"))) yield return l;
+    }
+
+    [Fact]
+    public void WinningUnlocksTheNextOpponentAndThePassPanelGoesOn()
+    {
+        bool unlocked = false, next = false, retried = false;
+        IEnumerable<string> Script()
+        {
+            foreach (string line in Match.ToClassic()) yield return line;
+            foreach (string l in WinFromTen()) yield return l;
+            unlocked = !GameData.readLockNovice()[0] && GameData.locksNovice[1] && Active("Canvas/PassPanel/NextBtn");
+            yield return "send Canvas/PassPanel onNextBtnClk";
+            yield return "wait 0.1";
+            next = GameData.readoppCountry() == 2 && GameController.instance.playerScore == 0;
+            foreach (string l in WinFromTen()) yield return l;
+            yield return "send Canvas/PassPanel onRetryBtnClk";
+            yield return "wait 0.1";
+            retried = GameData.oppCountry == 2 && Active("Canvas/GamePanel") && !Active("Canvas/PassPanel");
+            yield return "send Canvas/GamePanel onPauseBtnClk";
+            yield return "send Canvas/PausePanel onHomeBtnClk";
+            yield return "wait 0.1";
+        }
+        HostRun host = new HostRun();
+        string output = host.Run("", Script());
+        Assert.True(unlocked);
+        Assert.True(next);
+        Assert.True(retried);
+        Assert.Contains("AndroidJavaObject.Call FlurryLogEvent(2)", host.Log);
+        Assert.EndsWith("scene SCENE_CLASSIC_EN\nscene SCENE_CLASSIC_EN\nscene SCENE_MAIN_EN\n", output);
+    }
+
+    [Fact]
+    public void AfterTheTenthOpponentThereIsNoNext()
+    {
+        HostRun host = new HostRun();
+        EngineHost.Boot(host.Folder, false);
+        for (int i = 1; i <= 9; i++) GameData.unlockLockNovice(i);
+        bool noNext = false;
+        IEnumerable<string> Script()
+        {
+            foreach (string line in Match.ToClassic(opp: 10)) yield return line;
+            foreach (string l in WinFromTen()) yield return l;
+            noNext = !Active("Canvas/PassPanel/NextBtn") && Active("Canvas/PassPanel/HomeBtn");
+        }
+        host.Run("-nolog", Script());
+        Assert.True(noNext);
+    }
+
+    [Fact]
+    public void PauseStopsGameTimeUntilResumed()
+    {
+        bool paused = false, frozen = false, resumed = false, escPaused = false, escResumed = false;
+        IEnumerable<string> Script()
+        {
+            foreach (string line in Match.ToClassic()) yield return line;
+            foreach (string l in Serve(0)) yield return l;
+            yield return "send Canvas/GamePanel onPauseBtnClk";
+            paused = Time.timeScale == 0 && Active("Canvas/PausePanel");
+            Vector3 ball = Match.Ball;
+            yield return "wait 1";
+            frozen = Match.Ball == ball;
+            yield return "send Canvas/PausePanel onResumeBtnClk";
+            yield return "wait 0.1";
+            resumed = Time.timeScale == 1 && !Active("Canvas/PausePanel") && Match.Ball != ball;
+            yield return "key Escape";
+            escPaused = Time.timeScale == 0 && Active("Canvas/PausePanel");
+            yield return "key Escape";
+            escResumed = Time.timeScale == 1 && !Active("Canvas/PausePanel");
+            yield return "key Escape";
+            yield return "send Canvas/PausePanel onRetryBtnClk";
+            yield return "wait 0.1";
+        }
+        string output = new HostRun().Run("-nolog", Script());
+        Assert.True(paused);
+        Assert.True(frozen);
+        Assert.True(resumed);
+        Assert.True(escPaused);
+        Assert.True(escResumed);
+        Assert.EndsWith("scene SCENE_CLASSIC_EN\nscene SCENE_CLASSIC_EN\n", output);
+    }
 }
