@@ -72,9 +72,10 @@ public class MenuTests
         HostRun host = new HostRun();
         host.Run("", "wait 3.45");
         Assert.DoesNotContain("显示Chartboost", host.Log);
-        string[] o = host.Run("", "wait 3.6", "send Canvas/MainPanel onChallengeBtnClk\nshow Canvas");
+        string[] o = host.Run("", "wait 3.6", "send Canvas/MainPanel onChallengeBtnClk\nshow Canvas", "wait 0.1");
         Assert.Contains("显示Chartboost", host.Log);
         Assert.True(Shown(o[1], "Canvas/LoadPanel") && !Shown(o[1], "Canvas/MainPanel") && !Shown(o[1], "Canvas/TitleImg"));
+        Assert.Equal("scene SCENE_CHALLENGE_EN\n", o[2]);
     }
 
     [Fact]
