@@ -8,8 +8,15 @@ public static partial class Scenes
 {
     public static void RegisterMatch()
     {
-        foreach (string name in new[] { GameData.SCENE_CLASSIC_EN, GameData.SCENE_CLASSIC_CN, "Scene_Game_English", "Scene_Game_Chinese" })
-            EngineHost.RegisterScene(name, () => MatchScene(false));
+        EngineHost.RegisterScene(GameData.SCENE_CLASSIC_EN, () => MatchScene(false));
+        EngineHost.RegisterScene(GameData.SCENE_CLASSIC_CN, () => MatchScene(false));
+        // The old front end's game scenes: no start scene before them, so they hold the fade-in overlay.
+        foreach (string name in new[] { "Scene_Game_English", "Scene_Game_Chinese" })
+            EngineHost.RegisterScene(name, () =>
+            {
+                Serialize(Obj("SceneFadeIn").AddComponent<SceneFadeIn>(), "_fadeIn", Blank<Texture>("fadeIn"));
+                MatchScene(false);
+            });
         EngineHost.RegisterScene(GameData.SCENE_CHALLENGE_EN, () => MatchScene(true));
         EngineHost.RegisterScene(GameData.SCENE_CHALLENGE_CN, () => MatchScene(true));
     }

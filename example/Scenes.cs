@@ -13,6 +13,7 @@ public static partial class Scenes
         EngineHost.RegisterScene(GameData.SCENE_MAIN_EN, MainScene);
         EngineHost.RegisterScene(GameData.SCENE_MAIN_CN, MainScene);
         RegisterMatch();
+        RegisterOldMenu();
     }
 
     static GameObject Obj(string name, Transform parent = null, bool active = true)

@@ -142,6 +142,9 @@ namespace UnityEngine
             foreach (GameObject g in Engine.Tree(go, true)) g.prefab = true;
         }
 
+        // What an animator controller asset gives: the StateMachineBehaviours of its states.
+        public static void AddStateMachineBehaviour(Animator animator, StateMachineBehaviour behaviour) => animator.behaviours.Add(behaviour);
+
         public static IEnumerable<GameObject> ActiveObjects() => Engine.ActiveObjects();
 
         public static IDictionary<string, int> Prefs => PlayerPrefs.values;
