@@ -12,16 +12,12 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset,
-        Linear,
-        InExpo,
-        OutQuad
+        OutQuad,
+        InExpo
     }
 
     public enum LogBehaviour
     {
-        Default,
-        Verbose,
         ErrorsOnly
     }
 
@@ -37,7 +33,7 @@ namespace DG.Tweening
 
         internal void Apply(float t)
         {
-            float e = ease == Ease.Linear ? t : ease == Ease.InExpo ? (t == 0f ? 0f : Mathf.Pow(2f, 10f * (t - 1f))) : t * (2f - t);
+            float e = ease == Ease.InExpo ? (t == 0f ? 0f : Mathf.Pow(2f, 10f * (t - 1f))) : t * (2f - t);
             float[] v = new float[from.Length];
             for (int i = 0; i < v.Length; i++) v[i] = from[i] + (to[i] - from[i]) * e;
             set(v);

@@ -143,14 +143,12 @@ namespace UnityEngine.Rendering
 {
     public enum ShadowCastingMode
     {
-        Off,
-        On
+        Off
     }
 
     public enum ReflectionProbeUsage
     {
-        Off,
-        BlendProbes
+        Off
     }
 }
 
@@ -199,8 +197,7 @@ namespace UnityEngine.UI
     {
         public enum ScaleMode
         {
-            ConstantPixelSize,
-            ScaleWithScreenSize
+            ConstantPixelSize
         }
 
         public ScaleMode uiScaleMode { get; set; }

@@ -7,10 +7,7 @@ namespace UnityEngine
 {
     public enum ForceMode
     {
-        Force,
-        Acceleration,
-        Impulse,
-        VelocityChange
+        Acceleration
     }
 
     public class Rigidbody : Component
