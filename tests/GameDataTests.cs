@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -7,7 +6,7 @@ using Xunit;
 
 public class GameDataTests
 {
-    readonly string folder = Path.Combine(Path.GetTempPath(), "pingpong-tests", Guid.NewGuid().ToString("N"));
+    readonly string folder = new HostRun().Folder;
 
     static void Scramble()
     {

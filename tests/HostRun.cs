@@ -7,7 +7,14 @@ using System.Text;
 // chunks, and returns what it printed during each chunk.
 public sealed class HostRun
 {
-    public readonly string Folder = Path.Combine(Path.GetTempPath(), "pingpong-tests", Guid.NewGuid().ToString("N"));
+    static readonly string Root = Path.Combine(Path.GetTempPath(), "pingpong-tests-" + Environment.ProcessId);
+
+    static HostRun()
+    {
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(Root, true);
+    }
+
+    public readonly string Folder = Path.Combine(Root, Guid.NewGuid().ToString("N"));
 
     public string Log => File.ReadAllText(Path.Combine(Folder, "Player.log"));
 
