@@ -91,6 +91,24 @@ public class MatchTests
     }
 
     [Fact]
+    public void ASwipeForwardFromBehindTheBallServes()
+    {
+        bool before = true, served = false;
+        IEnumerable<string> Script()
+        {
+            foreach (string line in Match.ToClassic()) yield return line;
+            yield return Match.Touch(0, -0.74f);
+            yield return Match.Touch(0.05f, -0.7f).Replace("touch", "drag") + " 0.3";
+            before = BallController.Move_dir_forward;
+            yield return Match.Touch(0.05f, -0.3f).Replace("touch", "drag") + " 0.1";
+            served = BallController.Move_dir_forward && BallController.instance.state == BallState.DuringMove;
+        }
+        new HostRun().Run("-nolog", Script());
+        Assert.False(before);
+        Assert.True(served);
+    }
+
+    [Fact]
     public void SpinFollowCameraShadowAndCombinedTable()
     {
         HostRun host = new HostRun();
