@@ -78,7 +78,8 @@ namespace UnityEngine
             Engine.Register(this);
         }
 
-        internal GameObject(string name, bool register)
+        // A copy made by Instantiate: its components and place come from the original.
+        internal GameObject(string name, bool copy)
         {
             this.name = name;
         }
