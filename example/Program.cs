@@ -19,18 +19,22 @@ public static class Program
         return Run(args, Console.In, Console.Out, data);
     }
 
-    // args: [first scene] [-nolog]
+    // args: [first scene] [-nolog] [-screen-width W] [-screen-height H]
     public static int Run(string[] args, TextReader input, TextWriter output, string dataFolder)
     {
         string first = FirstScene;
         bool log = true;
+        int width = 1280, height = 720;
         finger = Vector2.zero;
-        foreach (string arg in args)
+        for (int i = 0; i < args.Length; i++)
         {
-            if (arg == "-nolog") log = false;
-            else first = arg;
+            if (args[i] == "-nolog") log = false;
+            else if (args[i] == "-screen-width") width = int.Parse(args[++i]);
+            else if (args[i] == "-screen-height") height = int.Parse(args[++i]);
+            else first = args[i];
         }
         EngineHost.Boot(dataFolder, log);
+        Screen.SetResolution(width, height, true);
         Scenes.Register();
         EngineHost.SceneLoaded = name => output.WriteLine("scene " + name);
         EngineHost.LoadScene(first);

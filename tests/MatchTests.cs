@@ -36,6 +36,14 @@ public class MatchTests
         Assert.Contains("PlayerCountry (-100.00, 0.00) fill=1.00 alpha=1.00 sprite=flag4", o[4]);
         Assert.Contains("EnemyCountry (-100.00, 0.00) fill=1.00 alpha=1.00 sprite=flag1", o[4]);
         Assert.Contains("PingPong_oppCountry=1", o[4]);
+        Assert.Contains("Canvas/GamePanel/PlayerInfoBG (0.00, 300.00)", o[4]);
+    }
+
+    [Fact]
+    public void TheGamePanelLaysOutForTheScreenGivenToTheHost()
+    {
+        string[] o = new HostRun().Run("-nolog -screen-width 2340 -screen-height 1080", string.Join("\n", Match.ToClassic()) + "\nshow Canvas/GamePanel");
+        Assert.Contains("Canvas/GamePanel/PlayerInfoBG (50.00, 300.00)", o[0]);
     }
 
     [Fact]
@@ -244,7 +252,7 @@ public class MatchTests
     [Fact]
     public void PauseStopsGameTimeUntilResumed()
     {
-        bool paused = false, frozen = false, resumed = false, escPaused = false, escResumed = false;
+        bool paused = false, frozen = false, resumed = false, escPaused = false, escResumed = false, menuRuns = false;
         IEnumerable<string> Script()
         {
             foreach (string line in Match.ToClassic()) yield return line;
@@ -264,6 +272,12 @@ public class MatchTests
             yield return "key Escape";
             yield return "send Canvas/PausePanel onRetryBtnClk";
             yield return "wait 0.1";
+            yield return "send Canvas/GamePanel onPauseBtnClk";
+            yield return "send Canvas/PausePanel onHomeBtnClk";
+            yield return "wait 2";
+            yield return "send Canvas/MainPanel onStartBtnClk";
+            yield return "wait 1";
+            menuRuns = !Active("Canvas/MainPanel") && Active("Canvas/LevelPanel");
         }
         string output = new HostRun().Run("-nolog", Script());
         Assert.True(paused);
@@ -271,6 +285,7 @@ public class MatchTests
         Assert.True(resumed);
         Assert.True(escPaused);
         Assert.True(escResumed);
-        Assert.EndsWith("scene SCENE_CLASSIC_EN\nscene SCENE_CLASSIC_EN\n", output);
+        Assert.True(menuRuns);
+        Assert.EndsWith("scene SCENE_CLASSIC_EN\nscene SCENE_CLASSIC_EN\nscene SCENE_MAIN_EN\n", output);
     }
 }

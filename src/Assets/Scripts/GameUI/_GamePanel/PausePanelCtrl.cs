@@ -33,6 +33,7 @@ public class PausePanelCtrl : MonoBehaviour {
     public void onHomeBtnClk()
     {
 		MyLogUtils.log_stack ("called  ====   PausePanelCtrl.onHomeBtnClk");
+		Time.timeScale = 1;
 		if (GameData.IsEN)
 			SceneManager.LoadSceneAsync ("SCENE_MAIN_EN");
 		else
