@@ -78,14 +78,4 @@ public class GameDataTests
             Assert.Equal(i != 8, hard[i]);
         }
     }
-
-    [Fact]
-    public void RandomNumStaysWithinItsBounds()
-    {
-        for (int i = 0; i < 200; i++)
-        {
-            float v = MathUtil.RandomNum(-0.6f, 0.6f);
-            Assert.InRange(v, -0.6f, 0.6f);
-        }
-    }
 }

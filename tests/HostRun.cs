@@ -2,6 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Reflection;
+using Xunit.Sdk;
+
+[assembly: HostRun.Cleanup]
 
 // Runs the host program in this process on a data folder of its own, with the commands given in
 // chunks, and returns what it printed during each chunk.
@@ -9,9 +13,14 @@ public sealed class HostRun
 {
     static readonly string Root = Path.Combine(Path.GetTempPath(), "pingpong-tests-" + Environment.ProcessId);
 
-    static HostRun()
+    // After each test its data folders go: no test reads those of another.
+    [AttributeUsage(AttributeTargets.All)]
+    public sealed class Cleanup : BeforeAfterTestAttribute
     {
-        AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(Root, true);
+        public override void After(MethodInfo methodUnderTest)
+        {
+            if (Directory.Exists(Root)) Directory.Delete(Root, true);
+        }
     }
 
     public readonly string Folder = Path.Combine(Root, Guid.NewGuid().ToString("N"));

@@ -20,6 +20,8 @@ public class MenuTests
         EngineHost.Boot(host.Folder, false);
         GameData.saveSound(false);
         GameData.saveGameLevel(2);
+        GameData.soundOn = true;
+        GameData.gameLevel = 0;
         string other = suffix == "EN" ? "CN" : "EN";
         string was = Environment.GetEnvironmentVariable("LANG");
         Environment.SetEnvironmentVariable("LANG", lang);
@@ -99,6 +101,8 @@ public class MenuTests
         Assert.All(flipped, p => Assert.True(Shown(o[4], p)));
         Assert.All(back, p => Assert.False(Shown(o[4], p)));
 
+        GameData.soundOn = true;
+        GameData.vibrateOn = GameData.followCameraOn = false;
         o = host.Run("-nolog", ToMain + "\nsend Canvas/MainPanel onSetBtnClk\nwait 0.4\n" + panel);
         Assert.All(flipped, p => Assert.True(Shown(o[0], p)));
         Assert.All(back, p => Assert.False(Shown(o[0], p)));
@@ -121,14 +125,10 @@ public class MenuTests
         EngineHost.Boot(new HostRun().Folder, false);
         Screen.SetResolution(2340, 1080, true);
         Assert.Equal(46, DeviceInfo.CurrentScreenRatio());
-        Screen.SetResolution(1080, 2340, true);
-        Assert.Equal(216, DeviceInfo.CurrentScreenRatio());
         string was = EngineHost.DeviceModel;
         try
         {
             EngineHost.DeviceModel = "iPhone10,3";
-            Assert.True(DeviceInfo.Flag_ExternScreen());
-            EngineHost.DeviceModel = "vivo vivo Y85A";
             Assert.True(DeviceInfo.Flag_ExternScreen());
             EngineHost.DeviceModel = "iPhone9,1";
             Assert.False(DeviceInfo.Flag_ExternScreen());

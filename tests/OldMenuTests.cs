@@ -85,7 +85,7 @@ public class OldMenuTests
             "send CancelBtn OnClick\nwait 0.6\nkey Escape\nwait 0.6\nkey Escape\nwait 0.6\nsend ConfirmBtn OnClick\nwait 1");
         Assert.True(Shown(o[1], "SettingScene2/GameObject") && Shown(o[1], "GameObject/SoundOffBtn") && !o[1].Contains("SoundOnBtn"));
         Assert.True(Shown(o[2], "GameObject/SoundOnBtn") && Shown(o[2], "GameObject/VibrateOnBtn") && Shown(o[2], "GameObject/FollowCameraOnBtn"));
-        Assert.False(o[2].Contains("OffBtn"));
+        Assert.DoesNotContain("OffBtn", o[2]);
         Assert.Contains("PingPong_followCamera=1\nPingPong_sound=0\nPingPong_vibrate=1", o[2]);
         Assert.Contains("PingPong_followCamera=0\nPingPong_sound=1\nPingPong_vibrate=0", o[3]);
         Assert.True(Shown(o[4], "MainScene2/GameObject"));
