@@ -64,9 +64,9 @@ namespace DG.Tweening
             Object.DontDestroyOnLoad(go);
         }
 
-        public static int KillAll(bool complete = false) => Kill(null, complete);
+        public static int KillAll(bool complete = false) => Kill(null);
 
-        internal static int Kill(Object target, bool complete)
+        internal static int Kill(Object target)
         {
             int n = 0;
             foreach (Tween t in tweens.ToArray())
@@ -74,11 +74,6 @@ namespace DG.Tweening
                 if (target != null && !ReferenceEquals(t.target, target)) continue;
                 tweens.Remove(t);
                 t.killed = true;
-                if (complete)
-                {
-                    t.Apply(1f);
-                    t.onComplete?.Invoke();
-                }
                 n++;
             }
             return n;
@@ -170,7 +165,7 @@ namespace DG.Tweening
                 target.color = c;
             });
 
-        public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
+        public static int DOKill(this Component target) => DOTween.Kill(target);
         public static int DOPause(this Component target) => DOTween.Pause(target, true);
         public static int DOPlay(this Component target) => DOTween.Pause(target, false);
     }

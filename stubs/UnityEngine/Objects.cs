@@ -230,24 +230,11 @@ namespace UnityEngine
         internal List<Transform> children = new List<Transform>();
         internal Vector3 _localPosition;
         internal Quaternion _localRotation = Quaternion.identity;
-        internal Vector3 _localScale = Vector3.one;
 
         public Vector3 localPosition
         {
             get => _localPosition;
             set => _localPosition = value;
-        }
-
-        public Quaternion localRotation
-        {
-            get => _localRotation;
-            set => _localRotation = value;
-        }
-
-        public Vector3 localScale
-        {
-            get => _localScale;
-            set => _localScale = value;
         }
 
         public Transform parent
@@ -274,20 +261,13 @@ namespace UnityEngine
             }
         }
 
-        internal Vector3 lossyScale => _parent is null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
-
         public Vector3 position
         {
             get => _parent is null ? _localPosition : _parent.TransformPoint(_localPosition);
             set
             {
                 if (_parent is null) _localPosition = value;
-                else
-                {
-                    Vector3 p = Quaternion.Inverse(_parent.rotation) * (value - _parent.position);
-                    Vector3 s = _parent.lossyScale;
-                    _localPosition = new Vector3(p.x / s.x, p.y / s.y, p.z / s.z);
-                }
+                else _localPosition = Quaternion.Inverse(_parent.rotation) * (value - _parent.position);
             }
         }
 
@@ -305,9 +285,9 @@ namespace UnityEngine
 
         public Vector3 forward => rotation * Vector3.forward;
 
-        public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, rotation, lossyScale);
+        public Matrix4x4 localToWorldMatrix => new Matrix4x4 { position = position, rotation = rotation };
 
-        internal Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
+        internal Vector3 TransformPoint(Vector3 p) => position + rotation * p;
 
         public void LookAt(Vector3 worldPosition)
         {

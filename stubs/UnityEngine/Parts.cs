@@ -66,13 +66,10 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public struct EmissionModule
-        {
-            public bool enabled { get; set; }
-        }
+        public struct EmissionModule { }
 
         public bool enableEmission { get; set; }
-        public EmissionModule emission => new EmissionModule { enabled = enableEmission };
+        public EmissionModule emission => new EmissionModule();
     }
 
     public class Projector : Behaviour { }

@@ -51,7 +51,7 @@ namespace UnityEngine
                 far = Math.Min(far, Math.Max(t1, t2));
                 if (near > far) return false;
             }
-            hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, distance = near, collider = this };
+            hitInfo = new RaycastHit { point = ray.origin + ray.direction * near, distance = near };
             return true;
         }
     }
@@ -64,7 +64,7 @@ namespace UnityEngine
         internal override bool Bounds(out Vector3 min, out Vector3 max)
         {
             Vector3 c = transform.TransformPoint(center);
-            Vector3 half = Vector3.Scale(size, transform.lossyScale) * 0.5f;
+            Vector3 half = size * 0.5f;
             half = new Vector3(Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z));
             min = c - half;
             max = c + half;
@@ -79,7 +79,6 @@ namespace UnityEngine
 
     public class Collision
     {
-        public Collider collider { get; internal set; }
         public ContactPoint[] contacts { get; internal set; }
     }
 
@@ -99,7 +98,6 @@ namespace UnityEngine
     {
         public Vector3 point { get; set; }
         public float distance { get; set; }
-        public Collider collider { get; set; }
     }
 
     public static class Physics
@@ -155,8 +153,8 @@ namespace UnityEngine
                     Vector3 p = rb.transform.position;
                     Vector3 point = new Vector3(Mathf.Clamp(p.x, b0.x, b1.x), Mathf.Clamp(p.y, b0.y, b1.y), Mathf.Clamp(p.z, b0.z, b1.z));
                     ContactPoint[] contacts = { new ContactPoint { point = point } };
-                    Send(other.gameObject, "OnCollisionEnter", new Collision { collider = mine, contacts = contacts });
-                    Send(mine.gameObject, "OnCollisionEnter", new Collision { collider = other, contacts = contacts });
+                    Send(other.gameObject, "OnCollisionEnter", new Collision { contacts = contacts });
+                    Send(mine.gameObject, "OnCollisionEnter", new Collision { contacts = contacts });
                 }
             }
         }

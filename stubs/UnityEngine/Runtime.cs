@@ -210,7 +210,6 @@ namespace UnityEngine
             r.children = old.children;
             r._localPosition = old._localPosition;
             r._localRotation = old._localRotation;
-            r._localScale = old._localScale;
             if (old._parent != null) old._parent.children[old._parent.children.IndexOf(old)] = r;
             foreach (Transform child in r.children) child._parent = r;
             go.components[0] = r;
