@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using System.Reflection;
+using System.Text;
 using Xunit.Sdk;
 
 [assembly: HostRun.Cleanup]

@@ -65,7 +65,6 @@ namespace UnityEngine
         {
             Vector3 c = transform.TransformPoint(center);
             Vector3 half = size * 0.5f;
-            half = new Vector3(Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z));
             min = c - half;
             max = c + half;
             return true;
