@@ -77,6 +77,7 @@ public static partial class Scenes
         States(Obj("Camera_viewUI"));
 
         Transform own = Obj("SelectCountOffset").transform, opp = Obj("SelectOpponentOffset").transform;
+        own.localPosition = opp.localPosition = Hidden;
         for (int i = 1; i <= 10; i++)
         {
             Button<ItemBtn>("No1_Item" + i, own);

@@ -143,7 +143,7 @@ public class PlayerMoveController : MonoBehaviour {
 			return;
 		}
 
-		if(playerposchangeCtrl.madeTouch) {
+		if(playerposchangeCtrl.madeTouch && Input.touchCount != 0) {
 			//每一帧移动的距离
 			AddPositionToMoveMentQueue(myTransform.position, Time.fixedDeltaTime );
 			CheckIfBallTunneledThrough();
@@ -235,14 +235,13 @@ public class PlayerMoveController : MonoBehaviour {
 
 		Vector3 dir = fingerSpeed.normalized;
 
-		if (dir.x <= 0.2f && dir.x >= -0.2f) {
-			desPos.x = 0;
-		}
-
 		fingerSpeed.x = Mathf.Clamp (fingerSpeed.x, speedRange.min.x, speedRange.max.x);
 
 		desPos.x = ballPos.x + fingerSpeed.x * tableWidth * 0.2f / speedRange.max.x;
 		desPos.x = Mathf.Clamp (desPos.x, -1.1f, tableWidth);
+		if (dir.x <= 0.2f && dir.x >= -0.2f) {
+			desPos.x = 0;
+		}
 		if (fingerSpeed.z >= 0.7f) {
 			ballCtrl.changeStateToFaqiuHuadong_Player(desPos,X_move);
 

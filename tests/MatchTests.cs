@@ -128,6 +128,7 @@ public class MatchTests
             foreach (string line in Match.ToClassic()) yield return line;
             GameObject table = GameObject.Find("Table");
             combined = table.transform.Find("TableTop") == null && table.GetComponent<MeshRenderer>().sharedMaterials.Length == 3;
+            combined &= CombinesInPlace(go => go.AddComponent<ComBineModel>()) && CombinesInPlace(go => go.AddComponent<CombineMeshRender>().CombineMesh());
             GameController gc = GameController.instance;
             GameUIManager ui = MonoSingleton<GameUIManager>.Instance;
             for (int point = 0; point < 6 && !ui.isPlayerSpin; point++)
@@ -155,6 +156,20 @@ public class MatchTests
         Assert.True(cameraFollows);
         Assert.True(spinOn);
         Assert.True(flagShown);
+    }
+
+    // An object away from the origin with a mesh of its own keeps it, and its child's mesh lands where the child stood.
+    static bool CombinesInPlace(System.Action<GameObject> combine)
+    {
+        GameObject root = new GameObject("Combined"), child = new GameObject("Part");
+        root.transform.position = new Vector3(1, 2, 3);
+        child.transform.parent = root.transform;
+        child.transform.position = new Vector3(1, 2, 4);
+        root.AddComponent<MeshFilter>().mesh = new Mesh();
+        Mesh part = child.AddComponent<MeshFilter>().mesh = new Mesh();
+        combine(root);
+        CombineInstance[] c = root ? (CombineInstance[])Match.Field(root.GetComponent<MeshFilter>().mesh, "combined") : new CombineInstance[0];
+        return child == null && System.Array.Exists(c, i => i.mesh == part && i.transform.position == Vector3.forward);
     }
 
     // Plays the points until the condition holds, serving on the player's turns without returning.

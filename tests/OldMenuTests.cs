@@ -10,6 +10,7 @@ public class OldMenuTests
     static bool Shown(string output, string path) => output.Contains(path + " (0.00, 0.00, 0.00)");
     static bool Hidden(string output, string path) => output.Contains(path + " (0.00, 3000.00, 0.00)");
     static bool Lock(int n) => GameObject.Find("SelectOpponentOffset/No2_Lock" + n) != null;
+    static bool Up(string name) => GameObject.Find(name).transform.localPosition == Vector3.zero;
 
     [Fact]
     public void LoadingReachesTheMenuWhosePlayPathSavesTheChoicesAndAsksForTheGame()
@@ -19,6 +20,7 @@ public class OldMenuTests
         GameData.locksIntermediate = new[] { false, true, true, true, true, true, true, true, true };
         GameData.locksHard = new bool[9];
         bool[] locks = new bool[3];
+        bool[] panels = new bool[3];
         IEnumerable<string> Script()
         {
             yield return "wait 3.5";
@@ -40,10 +42,13 @@ public class OldMenuTests
             yield return "wait 0.6";
             yield return "send NoviceBtn OnClick";
             locks[2] = Lock(2) && Lock(10);
+            panels[0] = Up("SelectCountOffset") && !Up("SelectOpponentOffset");
             yield return "wait 0.6";
             yield return "send No1_Item4 OnClick";
+            panels[1] = !Up("SelectCountOffset") && Up("SelectOpponentOffset");
             yield return "wait 0.6";
             yield return "send SelectBackBtn OnClick";
+            panels[2] = Up("SelectCountOffset") && !Up("SelectOpponentOffset");
             yield return "wait 0.6";
             yield return "send No1_Item5 OnClick";
             yield return "wait 0.6";
@@ -56,6 +61,7 @@ public class OldMenuTests
         Assert.StartsWith("scene Scene_Loading\nUIRoot/Panel_LevelChoose/LevelChoose2/GameObject (0.00, 0.00, 0.00)", o.Replace("scene Scene_UI\n", ""));
         Assert.DoesNotContain("PingPong_gameLevel", o.Substring(0, o.IndexOf("UIRoot/Panel/")));
         Assert.Equal(new[] { true, true, true }, locks);
+        Assert.Equal(new[] { true, true, true }, panels);
         Assert.Contains("UIRoot/Panel/Texture (0.00, 0.00, -11.00)", o);
         Assert.Contains("PingPong_gameLevel=0\nPingPong_oppCountry=3\nPingPong_ownCountry=5", o);
         Assert.EndsWith("scene Scene_Game_English\n", o);
@@ -82,7 +88,8 @@ public class OldMenuTests
             "send ClickBtn OnClick\nwait 0.6\nshow UIRoot/Panel_Help/Help\nshow UIRoot/Panel_Main/MainScene2",
             "send SetBtn OnClick\nwait 0.6\nkey Escape\nwait 0.6\nshow UIRoot/Panel_Set/SettingScene2\nshow UIRoot/Panel_Main/MainScene2",
             "key Escape\nwait 0.6\nshow UIRoot/Panel_Quit",
-            "send CancelBtn OnClick\nwait 0.6\nkey Escape\nwait 0.6\nkey Escape\nwait 0.6\nsend ConfirmBtn OnClick\nwait 1");
+            "send CancelBtn OnClick\nwait 0.6\nshow UIRoot/Panel_Quit",
+            "key Escape\nwait 0.6\nkey Escape\nwait 0.6\nshow UIRoot/Panel_Quit\nsend ConfirmBtn OnClick\nwait 1");
         Assert.True(Shown(o[1], "SettingScene2/GameObject") && Shown(o[1], "GameObject/SoundOffBtn") && !o[1].Contains("SoundOnBtn"));
         Assert.True(Shown(o[2], "GameObject/SoundOnBtn") && Shown(o[2], "GameObject/VibrateOnBtn") && Shown(o[2], "GameObject/FollowCameraOnBtn"));
         Assert.DoesNotContain("OffBtn", o[2]);
@@ -94,7 +101,8 @@ public class OldMenuTests
         Assert.True(Hidden(o[7], "Help/GameObject") && Shown(o[7], "MainScene2/GameObject"));
         Assert.True(Hidden(o[8], "SettingScene2/GameObject") && Shown(o[8], "MainScene2/GameObject"));
         Assert.Contains("QuitScene/black", o[9]);
-        Assert.Equal("quit\n", o[10]);
+        Assert.DoesNotContain("black", o[10] + o[11]);
+        Assert.EndsWith("quit\n", o[11]);
     }
 
     [Fact]

@@ -42,6 +42,7 @@ public class LoadingController : MonoBehaviour {
                 Debug.Log(flag_displayjindu);
                 yield return new WaitForEndOfFrame();
             }
+            yield return null;
         }
         flag_jindu = 100;
         // 等待显示的进度小于真正进度

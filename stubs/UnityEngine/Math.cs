@@ -157,6 +157,9 @@ namespace UnityEngine
     {
         public Vector3 position;
         public Quaternion rotation;
+
+        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) =>
+            new Matrix4x4 { position = a.position + a.rotation * b.position, rotation = a.rotation * b.rotation };
     }
 
     public static class Mathf

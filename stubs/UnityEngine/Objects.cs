@@ -287,6 +287,8 @@ namespace UnityEngine
 
         public Matrix4x4 localToWorldMatrix => new Matrix4x4 { position = position, rotation = rotation };
 
+        public Matrix4x4 worldToLocalMatrix => new Matrix4x4 { position = Quaternion.Inverse(rotation) * (Vector3.zero - position), rotation = Quaternion.Inverse(rotation) };
+
         internal Vector3 TransformPoint(Vector3 p) => position + rotation * p;
 
         public void LookAt(Vector3 worldPosition)

@@ -693,6 +693,7 @@ public class UI_Playing : MonoBehaviour
     {
         MyLogUtils.log_stack("called  ====   UI_Playing.selectCountTween");
         changeTweenState();
+        SelectCountOffset.transform.localPosition = Vector3.zero;
         selectCountryBackBtnTween();
     }
 
@@ -702,6 +703,7 @@ public class UI_Playing : MonoBehaviour
     {
         MyLogUtils.log_stack("called  ====   UI_Playing.selectOpponentOffsetTween");
         changeTweenState();
+        SelectOpponentOffset.transform.localPosition = Vector3.zero;
         selectCountryBackBtnTween();
     }
 
@@ -727,6 +729,7 @@ public class UI_Playing : MonoBehaviour
     {
         MyLogUtils.log_stack("called  ====   UI_Playing.hideQuitTween");
         changeTweenState();
+        hideblack();
     }
 
     private void showblack()
@@ -786,6 +789,7 @@ public class UI_Playing : MonoBehaviour
                 Debug.Log(flag_displayjindu);
                 yield return new WaitForEndOfFrame();
             }
+            yield return null;
         }
         flag_jindu = 100;
         while (flag_displayjindu < flag_jindu)
@@ -821,6 +825,7 @@ public class UI_Playing : MonoBehaviour
                 Debug.Log(flag_displayjindu);
                 yield return new WaitForEndOfFrame();
             }
+            yield return null;
         }
         flag_jindu = 100;
         while (flag_displayjindu < flag_jindu)

@@ -697,7 +697,7 @@ public class BallController : MonoBehaviour
         }
         else
         {
-            this.t = Mathf.Sqrt(3f * (this.myTransform.position.y - 1.25f) / this.g);
+            this.t = Mathf.Sqrt(2f * (this.myTransform.position.y - 1.25f) / this.g);
             this.Sx = desPos.x - this.myTransform.position.x;
             this.spin.x = 2f * this.Sx / Mathf.Pow(this.t, 2f);
             if (this.spin.x >= 0f)

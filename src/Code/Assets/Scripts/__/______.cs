@@ -20,8 +20,9 @@ public class ComBineModel : MonoBehaviour {
 
 		for (int i = 0; i < filters.Length; i++) {
 			combine [i].mesh = filters [i].sharedMesh;
-			combine [i].transform = filters [i].transform.localToWorldMatrix;
-			Destroy(filters [i].gameObject);
+			combine [i].transform = transform.worldToLocalMatrix * filters [i].transform.localToWorldMatrix;
+			if (filters [i].gameObject != gameObject)
+				Destroy(filters [i].gameObject);
 		}
 		if (transform.GetComponent<MeshFilter>() == null ) {
 			gameObject.AddComponent<MeshFilter> ();

@@ -26,8 +26,9 @@ public class CombineMeshRender : MonoBehaviour
 		CombineInstance[] combine = new CombineInstance[filters.Length];
 		for (int i = 0; i < filters.Length; i++) {
 			combine [i].mesh = filters [i].sharedMesh;
-			combine [i].transform = filters [i].transform.localToWorldMatrix;
-			Destroy (filters [i].gameObject);
+			combine [i].transform = this.transform.worldToLocalMatrix * filters [i].transform.localToWorldMatrix;
+			if (filters [i].gameObject != this.gameObject)
+				Destroy (filters [i].gameObject);
 		}
 		if (this.transform.GetComponent<MeshFilter> () == null) {
 			this.gameObject.AddComponent<MeshFilter> ();
