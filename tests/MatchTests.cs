@@ -168,8 +168,8 @@ public class MatchTests
         root.AddComponent<MeshFilter>().mesh = new Mesh();
         Mesh part = child.AddComponent<MeshFilter>().mesh = new Mesh();
         combine(root);
-        CombineInstance[] c = root ? (CombineInstance[])Match.Field(root.GetComponent<MeshFilter>().mesh, "combined") : new CombineInstance[0];
-        return child == null && System.Array.Exists(c, i => i.mesh == part && i.transform.position == Vector3.forward);
+        return root && child == null && System.Array.Exists((CombineInstance[])Match.Field(root.GetComponent<MeshFilter>().mesh, "combined"),
+            i => i.mesh == part && i.transform.position == Vector3.forward);
     }
 
     // Plays the points until the condition holds, serving on the player's turns without returning.
