@@ -70,13 +70,6 @@ public class BallController : MonoBehaviour
     public BallController()
     {
         MyLogUtils.log_stack("called  ====   BallController..ctor");
-        this.desFingerMove = Vector3.zero;
-        this.H_faqiu_hight = 1.5f;
-        this.Z_enemy = 1.1f;
-        this.Z_player = 0.15f;
-        this.H_ji_highest = 1.7f;
-        this.spin = Vector3.zero;
-        this.position = Vector3.zero;
     }
 
     private void Awake()
@@ -91,7 +84,6 @@ public class BallController : MonoBehaviour
         this.mainCamTransform = Camera.main.transform;
         this.trailRender = base.GetComponent<TrailRenderer>();
         this._ps = base.GetComponent<ParticleSystem>();
-        var _em = base.GetComponent<ParticleSystem>().emission;
         if (WhichScene.isChallengeScene())
         {
             GameData.gameLevel = 0;
@@ -137,7 +129,7 @@ public class BallController : MonoBehaviour
         this._ps.enableEmission = false;
         this.flag_canWork = true;
         this.resteValue();
-        this.minBase = -0.6f - (float)GameData.gameLevel * 0.05f;
+        this.minBase = -0.6f - GameData.gameLevel * 0.05f;
     }
 
     private void FixedUpdate()
@@ -188,7 +180,7 @@ public class BallController : MonoBehaviour
     public void enterPlayerSide()
     {
         MyLogUtils.log_stack("called  ====   BallController.enterPlayerSide");
-        this.targetPos = this._targetPos.SetTargetPos(this.myTransform.position.x, 1.25f, this.myTransform.position.z);
+        this.targetPos = this._targetPos.SetTargetPos(this.myTransform.position.x, tableTopY, this.myTransform.position.z);
         if (BallController.Move_dir_forward)
         {
             this.KickBallToDes_stage01_Player(this.targetPos + this.myTransform.forward * 2f, this.H_faqiu_hight);
@@ -217,7 +209,7 @@ public class BallController : MonoBehaviour
             this.gameCtrl.addBestScore();
             this._challengResetValue();
         }
-        this.targetPos = this._targetPos.SetTargetPos(this.myTransform.position.x, 1.25f, this.myTransform.position.z);
+        this.targetPos = this._targetPos.SetTargetPos(this.myTransform.position.x, tableTopY, this.myTransform.position.z);
         if (BallController.Move_dir_forward)
         {
             this.EnableEnemyPaddleTrigger();
@@ -337,7 +329,7 @@ public class BallController : MonoBehaviour
                 {
                     if (WhichScene.isChallengeScene())
                     {
-                        if (this.gameCtrl.playerScore >= 5 && this.gameCtrl.reviveOnce)
+                        if (this.gameCtrl.playerScore >= GameController.REVIVE_SCORE && this.gameCtrl.reviveOnce)
                         {
                             GameState.state = GameState.State.revive;
                         }
@@ -366,7 +358,7 @@ public class BallController : MonoBehaviour
             {
                 if (WhichScene.isChallengeScene())
                 {
-                    if (this.gameCtrl.playerScore >= 5 && this.gameCtrl.reviveOnce)
+                    if (this.gameCtrl.playerScore >= GameController.REVIVE_SCORE && this.gameCtrl.reviveOnce)
                     {
                         GameState.state = GameState.State.revive;
                     }
@@ -439,11 +431,11 @@ public class BallController : MonoBehaviour
         x = Mathf.Clamp(x, -0.2f, 0.2f);
         if (dianJI)
         {
-            this.KickBallFaqiu_Player(new Vector3(this.myTransform.position.x + x, 1.25f, 0f));
+            this.KickBallFaqiu_Player(new Vector3(this.myTransform.position.x + x, tableTopY, Z_player_faqiu));
         }
         else
         {
-            this.KickBallFaqiu_Player(new Vector3(this.desFingerMove.x, 1.25f, 0f));
+            this.KickBallFaqiu_Player(new Vector3(this.desFingerMove.x, tableTopY, Z_player_faqiu));
         }
         BallController.Move_dir_back = false;
         BallController.Move_dir_forward = true;
@@ -469,7 +461,7 @@ public class BallController : MonoBehaviour
         MyLogUtils.log_stack("called  ====   BallController.AddForce_FaqiuEnemy");
         this.rig.isKinematic = false;
         this.During_jiqiu_Judge_x = UnityEngine.Random.Range((this.myTransform.position.x + 0.9f) * -0.15f / 0.9f, (this.myTransform.position.x + 0.9f) * -0.15f / 0.9f + 0.3f);
-        this.KickBallFaqiu_Enemy(new Vector3(this.myTransform.position.x + this.During_jiqiu_Judge_x, 1.25f, 1.2f));
+        this.KickBallFaqiu_Enemy(new Vector3(this.myTransform.position.x + this.During_jiqiu_Judge_x, tableTopY, Z_enemy_faqiu));
         BallController.Move_dir_forward = false;
         BallController.Move_dir_back = true;
         this.audioCtrl.playWhichClip(AudioName.paddle);
@@ -489,7 +481,7 @@ public class BallController : MonoBehaviour
     {
         MyLogUtils.log_stack("called  ====   BallController.AddForce_JiqiuPlayer");
         this.gameCtrl.Enemy_SpinMode_On = false;
-        this.targetPos = this._targetPos.SetTargetPos(this.desFingerMove.x, 1.25f, this.desFingerMove.z);
+        this.targetPos = this._targetPos.SetTargetPos(this.desFingerMove.x, tableTopY, this.desFingerMove.z);
         if (this.gameCtrl.Player_SpinMode_On)
         {
             if (!this.trailRender.enabled)
@@ -532,7 +524,7 @@ public class BallController : MonoBehaviour
     {
         MyLogUtils.log_stack("called  ====   BallController.AddForce_JiqiuEnemy");
         this.During_jiqiu_Judge_x = MathUtil.RandomNum(this.minBase, -this.minBase);
-        this.targetPos = this._targetPos.SetTargetPos(this.During_jiqiu_Judge_x, 1.25f, this.Z_player);
+        this.targetPos = this._targetPos.SetTargetPos(this.During_jiqiu_Judge_x, tableTopY, this.Z_player);
         BallController.Move_dir_forward = false;
         BallController.Move_dir_back = true;
         if (this.gameCtrl.changeEnemySpinState())
@@ -582,8 +574,8 @@ public class BallController : MonoBehaviour
         }
         this.spin.x = 0f;
         this.spin.y = -this.g;
-        this.t_faqiuHeight = Mathf.Sqrt(2f * (this.H_faqiu_hight - 1.25f - 0.03f) / this.g);
-        this.t_jiqiuHeight = Mathf.Sqrt(2f * (this.H_ji_highest - 1.25f - 0.03f) / this.g);
+        this.t_faqiuHeight = Mathf.Sqrt(2f * (this.H_faqiu_hight - tableTopY - ballRadius) / this.g);
+        this.t_jiqiuHeight = Mathf.Sqrt(2f * (this.H_ji_highest - tableTopY - ballRadius) / this.g);
         this.h = 0f;
         this.t = 0f;
         this.Sx = 0f;
@@ -595,28 +587,28 @@ public class BallController : MonoBehaviour
     private void _challengResetValue()
     {
         MyLogUtils.log_stack("called  ====   BallController._challengResetValue");
-        this.g = 9.32f + Mathf.Clamp01((float)this.gameCtrl.playerScore * 0.02f) * 8.338f;
-        this.H_ji_highest = 1.7f + Mathf.Clamp01((float)this.gameCtrl.playerScore * 0.02f) * 0.15f;
-        this.Z_enemy = 1.1f + Mathf.Clamp01((float)this.gameCtrl.playerScore * 0.02f) * 0.12f;
-        this.Z_player = 0.15f - Mathf.Clamp01((float)this.gameCtrl.playerScore * 0.02f) * 0.2f;
+        this.g = 9.32f + Mathf.Clamp01(this.gameCtrl.playerScore * 0.02f) * 8.338f;
+        this.H_ji_highest = 1.7f + Mathf.Clamp01(this.gameCtrl.playerScore * 0.02f) * 0.15f;
+        this.Z_enemy = 1.1f + Mathf.Clamp01(this.gameCtrl.playerScore * 0.02f) * 0.12f;
+        this.Z_player = 0.15f - Mathf.Clamp01(this.gameCtrl.playerScore * 0.02f) * 0.2f;
         this.spin.x = 0f;
         this.spin.y = -this.g;
-        this.t_faqiuHeight = Mathf.Sqrt(2f * (this.H_faqiu_hight - 1.25f - 0.03f) / this.g);
-        this.t_jiqiuHeight = Mathf.Sqrt(2f * (this.H_ji_highest - 1.25f - 0.03f) / this.g);
+        this.t_faqiuHeight = Mathf.Sqrt(2f * (this.H_faqiu_hight - tableTopY - ballRadius) / this.g);
+        this.t_jiqiuHeight = Mathf.Sqrt(2f * (this.H_ji_highest - tableTopY - ballRadius) / this.g);
         this.h = 0f;
         this.t = 0f;
         this.Sx = 0f;
         this.Sz = 0f;
         this.Vx_spin = 0f;
         this.t_Total = 0f;
-        this.minBase = -0.6f - Mathf.Clamp((float)this.gameCtrl.playerScore * 0.002f, 0f, 0.1f);
+        this.minBase = -0.6f - Mathf.Clamp(this.gameCtrl.playerScore * 0.002f, 0f, 0.1f);
     }
 
     private void KickBallFaqiu_Player(Vector3 desPos)
     {
         MyLogUtils.log_stack("called  ====   BallController.KickBallFaqiu_Player");
         this.myTransform.LookAt(this._lookTarget.SetTargetPos(desPos.x, this.myTransform.position.y, desPos.z));
-        this.h = this.myTransform.position.y - 1.25f;
+        this.h = this.myTransform.position.y - tableTopY;
         this.t = Mathf.Sqrt(2f * this.h / this.g);
         this.Sx = desPos.x - this.myTransform.position.x;
         this.Vx = this.Sx / this.t;
@@ -629,7 +621,7 @@ public class BallController : MonoBehaviour
     {
         MyLogUtils.log_stack("called  ====   BallController.KickBallToDes_stage01_Player");
         this.myTransform.LookAt(this._lookTarget.SetTargetPos(desPos.x, this.myTransform.position.y, desPos.z));
-        this.reTargetDes = (1.2f - this.myTransform.position.z) / (desPos.z - this.myTransform.position.z);
+        this.reTargetDes = (Z_enemy_faqiu - this.myTransform.position.z) / (desPos.z - this.myTransform.position.z);
         desPos = this.myTransform.position + this.reTargetDes * (desPos - this.myTransform.position);
         this.Sz = desPos.z - this.myTransform.position.z;
         this.Vz = this.Sz / (2f * this.t_faqiuHeight);
@@ -661,7 +653,7 @@ public class BallController : MonoBehaviour
         }
         else
         {
-            this.t = Mathf.Sqrt(2f * (this.myTransform.position.y - 1.25f) / this.g);
+            this.t = Mathf.Sqrt(2f * (this.myTransform.position.y - tableTopY) / this.g);
             this.Sx = desPos.x - this.myTransform.position.x;
             this.Sz = desPos.z - this.myTransform.position.z;
             this.Vx = this.Sx / this.t;
@@ -697,7 +689,7 @@ public class BallController : MonoBehaviour
         }
         else
         {
-            this.t = Mathf.Sqrt(2f * (this.myTransform.position.y - 1.25f) / this.g);
+            this.t = Mathf.Sqrt(2f * (this.myTransform.position.y - tableTopY) / this.g);
             this.Sx = desPos.x - this.myTransform.position.x;
             this.spin.x = 2f * this.Sx / Mathf.Pow(this.t, 2f);
             if (this.spin.x >= 0f)
@@ -729,7 +721,7 @@ public class BallController : MonoBehaviour
     {
         MyLogUtils.log_stack("called  ====   BallController.KickBallFaqiu_Enemy");
         this.myTransform.LookAt(this._lookTarget.SetTargetPos(desPos.x, this.myTransform.position.y, desPos.z));
-        this.h = this.myTransform.position.y - 1.25f;
+        this.h = this.myTransform.position.y - tableTopY;
         this.t = Mathf.Sqrt(2f * this.h / this.g);
         this.Sx = desPos.x - this.myTransform.position.x;
         this.Vx = this.Sx / this.t;
@@ -742,7 +734,7 @@ public class BallController : MonoBehaviour
     {
         MyLogUtils.log_stack("called  ====   BallController.KickBallToDes_stage01_Enemy");
         this.myTransform.LookAt(this._lookTarget.SetTargetPos(desPos.x, this.myTransform.position.y, desPos.z));
-        this.reTargetDes = (0f - this.myTransform.position.z) / (desPos.z - this.myTransform.position.z);
+        this.reTargetDes = (Z_player_faqiu - this.myTransform.position.z) / (desPos.z - this.myTransform.position.z);
         desPos = this.myTransform.position + this.reTargetDes * (desPos - this.myTransform.position);
         this.Sz = desPos.z - this.myTransform.position.z;
         this.Vz = this.Sz / (2f * this.t_faqiuHeight);
@@ -773,7 +765,7 @@ public class BallController : MonoBehaviour
         }
         else
         {
-            this.t = Mathf.Sqrt(2f * (this.myTransform.position.y - 1.25f) / this.g);
+            this.t = Mathf.Sqrt(2f * (this.myTransform.position.y - tableTopY) / this.g);
             this.Sx = desPos.x - this.myTransform.position.x;
             this.Sz = desPos.z - this.myTransform.position.z;
             this.Vx = this.Sx / this.t;
@@ -793,13 +785,12 @@ public class BallController : MonoBehaviour
             this.Vx = this.Sx / (this.t + this.t_jiqiuHeight);
             this.t_Total = this.t + this.t_jiqiuHeight;
             this.spin.x = -(this.Vx / (this.t_Total * 0.5f));
-            float num = 0f;
-            num = Mathf.Abs(this.spin.x);
-            if (num <= 2.5f)
+            float absSpinX = Mathf.Abs(this.spin.x);
+            if (absSpinX <= 2.5f)
             {
                 this.spin.x = Mathf.Sign(this.spin.x) * 2.5f;
             }
-            if (num >= 4.5f)
+            if (absSpinX >= 4.5f)
             {
                 this.spin.x = Mathf.Sign(this.spin.x) * 4.5f;
             }
@@ -810,18 +801,17 @@ public class BallController : MonoBehaviour
         }
         else
         {
-            this.t = Mathf.Sqrt(2f * (this.myTransform.position.y - 1.25f) / this.g);
+            this.t = Mathf.Sqrt(2f * (this.myTransform.position.y - tableTopY) / this.g);
             this.Sx = desPos.x - this.myTransform.position.x;
             this.Vx = this.Sx / this.t;
             this.t_Total = this.t;
             this.spin.x = -(this.Vx / (this.t_Total * 0.5f));
-            float num2 = 0f;
-            num2 = Mathf.Abs(this.spin.x);
-            if (num2 <= 2.5f)
+            float absSpinX = Mathf.Abs(this.spin.x);
+            if (absSpinX <= 2.5f)
             {
                 this.spin.x = Mathf.Sign(this.spin.x) * 2.5f;
             }
-            if (num2 >= 4.5f)
+            if (absSpinX >= 4.5f)
             {
                 this.spin.x = Mathf.Sign(this.spin.x) * 4.5f;
             }

@@ -484,7 +484,7 @@ public class GameController : MonoBehaviour {
         {
             if (WhichScene.isChallengeScene())
             {
-                if (playerScore >= 5 && reviveOnce)
+                if (playerScore >= REVIVE_SCORE && reviveOnce)
                 {
                     GameState.state = GameState.State.revive;
                 }

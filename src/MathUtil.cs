@@ -13,7 +13,7 @@ public class MathUtil {
 		int rs = 100;
 		
 		//确定产生结果的概率
-		float probablity = p * (float)rs;
+		float probablity = p * rs;
 		
 		//产生0至rs-1 的随机数
 		int i = Random.Range (0,rs);
@@ -29,8 +29,6 @@ public class MathUtil {
 		MyLogUtils.log_stack("called  ====   MathUtil.RandomNum");
 		long tick = System.DateTime.Now.Ticks;
 		Random.seed = (int)tick;
-		float a = 0f;
-		a = Random.Range (min, max);
-		return a;
+		return Random.Range (min, max);
 	}
 }

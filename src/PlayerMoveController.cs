@@ -209,7 +209,7 @@ public class PlayerMoveController : MonoBehaviour {
 			fingerSpeed.x = Mathf.Clamp (fingerSpeed.x, speedRange.min.x, speedRange.max.x);
 
 			desPos.x = ballPos.x + fingerSpeed.x * tableWidth / speedRange.max.x;
-			desPos.x = Mathf.Clamp (desPos.x, -1.1f, tableWidth);
+			desPos.x = Mathf.Clamp (desPos.x, -tableWidth, tableWidth);
 			if (myTransform.localPosition.z >= -0.3f) {
 				enemyCtrl.flag_IllegalBall = true;
 				desPos.z = 2f;
@@ -238,7 +238,7 @@ public class PlayerMoveController : MonoBehaviour {
 		fingerSpeed.x = Mathf.Clamp (fingerSpeed.x, speedRange.min.x, speedRange.max.x);
 
 		desPos.x = ballPos.x + fingerSpeed.x * tableWidth * 0.2f / speedRange.max.x;
-		desPos.x = Mathf.Clamp (desPos.x, -1.1f, tableWidth);
+		desPos.x = Mathf.Clamp (desPos.x, -tableWidth, tableWidth);
 		if (dir.x <= 0.2f && dir.x >= -0.2f) {
 			desPos.x = 0;
 		}
