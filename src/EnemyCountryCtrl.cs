@@ -55,7 +55,7 @@ public class EnemyCountryCtrl : MonoBehaviour
 	public void onCountryBtnClk (int index)
 	{
 		AudioController.Instance.playWhichClip (AudioName.button);
-		if (index > 1 && _lockList [index - 2].gameObject.activeSelf && index > 1) {
+		if (index > 1 && _lockList [index - 2].gameObject.activeSelf) {
 			return;
 		}
 		GameData.saveoppCountry (index);

@@ -3,7 +3,7 @@ using UnityEngine;
 public class GameData
 {
 	public static bool IsEN;
-	#region Scene_SprogYan
+	#region SceneName
 	public const string SCENE_MAIN_CN = "SCENE_MAIN_CN";
 	public const string SCENE_MAIN_EN = "SCENE_MAIN_EN";
 	public const string SCENE_CLASSIC_CN = "SCENE_CLASSIC_CN";

@@ -48,7 +48,7 @@ public class MsgPanelCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// 显示成功获得作物点
+    /// 显示赛点
     /// </summary>
     public void showGamePoint()
     {

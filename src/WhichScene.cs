@@ -7,8 +7,8 @@ public class WhichScene  {
 	public static bool isChallengeScene()
 	{
 		MyLogUtils.log_stack("called  ====   WhichScene.isChallengeScene");
-		string name_1 = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
-		if (name_1.CompareTo ("SCENE_CHALLENGE_CN") == 0 || name_1.CompareTo ("SCENE_CHALLENGE_EN") == 0) {
+		string sceneName = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+		if (sceneName.CompareTo ("SCENE_CHALLENGE_CN") == 0 || sceneName.CompareTo ("SCENE_CHALLENGE_EN") == 0) {
 			return true;
 		} else {
 			return false;

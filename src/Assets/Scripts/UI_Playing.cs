@@ -87,10 +87,6 @@ public class UI_Playing : MonoBehaviour
             string str = "No2_Lock" + i;
             locks.Add(GameObject.Find(str));
         }
-        for (int i = 2; i < 11; i++)
-        {
-            string str = "No2_Item" + i;
-        }
         //初始化设置界面物体
         set_soundOn = transform.Find("Panel_Set/SettingScene2/GameObject/SoundOnBtn").gameObject;
         set_soundOff = transform.Find("Panel_Set/SettingScene2/GameObject/SoundOffBtn").gameObject;

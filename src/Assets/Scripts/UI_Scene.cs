@@ -71,7 +71,7 @@ public class LevelChoose_backBtn : MonoBehaviour
 
 public class ItemBtn : MonoBehaviour
 {
-    private int which_select;//1是如意界面，2是诅咒界面
+    private int which_select;//1是选择国家界面，2是选择对手界面
     private int num;//第几个国家
     public ItemBtn()
     {
